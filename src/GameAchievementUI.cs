@@ -154,8 +154,7 @@ public class GameAchievementUI : HEBaseUI
                 {
                     completedListWithOrder.Add(completedList[i]);
                     // Matched items are removed, so after this loop completedList holds only the
-                    // ones that were not in the ordered list. That means the label and
-                    // m_CompleteAchievementCount below count only those leftovers.
+                    // ones that were not in the ordered list.
                     completedList.RemoveAt(i);
                     break;
                 }
@@ -182,8 +181,8 @@ public class GameAchievementUI : HEBaseUI
         // The height covers all achievements at one per row, completed and in progress alike.
         float allHeight = HESingleton<GameAchievement>.Instance.achievements.Length * cellHeight;
         achievementGrid.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, allHeight);
-        m_AchievementInfoLabel.text = completedList.Count + "/" + HESingleton<GameAchievement>.Instance.achievements.Length;
-        m_CompleteAchievementCount = completedList.Count;
+        m_AchievementInfoLabel.text = completedListWithOrder.Count + "/" + HESingleton<GameAchievement>.Instance.achievements.Length;
+        m_CompleteAchievementCount = completedListWithOrder.Count;
     }
 
     void ClearAchievementList()

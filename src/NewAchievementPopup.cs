@@ -58,8 +58,7 @@ public class NewAchievementPopup : HEBaseUI
     protected override void OnClickButtons(GameObject sender)
     {
         HESingleton<AudioManager>.Instance.PlayBtnClickEffect();
-        // btnShare and btnPlay leave this at None, so a later hide by Escape goes to no next
-        // screen.
+        // btnShare and btnPlay leave this at None.
         m_NextUI = UIDirector.UIType.None;
         switch (sender.name)
         {
@@ -85,6 +84,7 @@ public class NewAchievementPopup : HEBaseUI
     public override void OnClickEscapeButton()
     {
         m_Animator.SetTrigger("Out");
+        m_NextUI = UIDirector.UIType.GameOverUI;
     }
 
     private void DoShare()
@@ -113,10 +113,10 @@ public class NewAchievementPopup : HEBaseUI
             HEUIManager<UIDirector>.Instance.HidePopup(UIDirector.UIType.NewAchievementPopup);
             if (m_NextUI != UIDirector.UIType.None)
             {
-                // If more than one achievement is still queued, the next popup is shown before the
+                // If another achievement is still queued, the next popup is shown before the
                 // game-over screen. The count is read after DidHideUI has marked the current one.
                 if (m_NextUI == UIDirector.UIType.GameOverUI
-                    && HESingleton<GameAchievement>.Instance.GetFirstCompleteArchievement().Count > 1)
+                    && HESingleton<GameAchievement>.Instance.GetFirstCompleteArchievement().Count > 0)
                 {
                     HEUIManager<UIDirector>.Instance.ShowNewAchievement();
                 }

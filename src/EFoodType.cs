@@ -1,0 +1,7 @@
+public enum EFoodType
+{
+    Normal = 0,
+    GoldenDumpling,
+    RedPacket,
+    AddLifeFood,
+}
