@@ -177,6 +177,16 @@ public static class Host
         sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "sticks: {0} {1:0}°", GameContext.ChopStickStatus,
             sticks != null ? sticks.transform.eulerAngles.z : 0f));
 
+        List<string> playing = new List<string>();
+        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+        {
+            if (source.isPlaying)
+            {
+                playing.Add(source.name);
+            }
+        }
+        sb.AppendLine("playing: " + (playing.Count > 0 ? string.Join(", ", playing) : "nothing"));
+
         sb.AppendLine("texts:");
         HashSet<Text> seen = new HashSet<Text>();
         List<HEBaseUI> holders = new List<HEBaseUI>(shown);
@@ -197,6 +207,10 @@ public static class Host
                     continue;
                 }
                 sb.AppendLine("  " + ui.name + "/" + text.name + ": " + text.text.Replace("\n", "\\n"));
+            }
+            foreach (Toggle toggle in ui.GetComponentsInChildren<Toggle>())
+            {
+                sb.AppendLine("  " + ui.name + "/" + toggle.name + ": " + (toggle.isOn ? "on" : "off"));
             }
         }
         return sb.ToString();
