@@ -1,4 +1,5 @@
-// Stand-in for BestHTTP.HTTPRequest (BestHTTP plugin): a real request with HttpClient; the callback runs in a frame.
+// Stand-in for BestHTTP.HTTPRequest (BestHTTP plugin): a real request with HttpClient, finished when sent; the callback
+// runs in the next frame.
 using System;
 using System.Collections.Concurrent;
 using System.Collections.Generic;
@@ -43,14 +44,14 @@ namespace BestHTTP
             m_Headers.Add(new KeyValuePair<string, string>(name, value));
         }
 
-        /// <summary>Starts the request; the callback is called from the engine's frame loop once it ends.</summary>
+        /// <summary>Makes the request; the callback is called from the engine's next frame.</summary>
         public HTTPRequest Send()
         {
             // Subscribe again on every send: Engine.Reset drops all FrameTick handlers.
             Engine.FrameTick -= DeliverFinished;
             Engine.FrameTick += DeliverFinished;
             m_SceneGeneration = Engine.s_Generation;
-            Task.Run(Run);
+            Run().GetAwaiter().GetResult();
             return this;
         }
 

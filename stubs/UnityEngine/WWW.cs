@@ -1,4 +1,5 @@
-// Stand-in for UnityEngine.WWW (Unity engine): a real HTTP GET with HttpClient; yield it in a coroutine to wait.
+// Stand-in for UnityEngine.WWW (Unity engine): a real HTTP GET with HttpClient, finished when made, so a typed session
+// gets the same answers however fast its frames run; yield it in a coroutine as usual.
 using System;
 using System.Net.Http;
 using System.Text;
@@ -13,11 +14,11 @@ namespace UnityEngine
         private string m_Error;
         private volatile bool m_Done;
 
-        /// <summary>Starts the download at once; isDone turns true when it has finished or failed.</summary>
+        /// <summary>Downloads at once; isDone is true when it has finished or failed.</summary>
         public WWW(string url)
         {
             m_Url = url;
-            Task.Run(() => Download(url));
+            Download(url).GetAwaiter().GetResult();
         }
 
         public string url
