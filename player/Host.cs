@@ -132,7 +132,8 @@ public static class Host
 
     /// <summary>
     /// What is on the screen: the screen and popups, gold, score, best, lives, the foods with their
-    /// state, the chopsticks' aim, and the texts of the shown screens and popups.
+    /// state, the chopsticks' aim, the pot, the sounds playing, and the texts of the shown screens and
+    /// popups.
     /// </summary>
     public static string Look()
     {
@@ -176,6 +177,17 @@ public static class Host
         ChopSticksController sticks = UnityEngine.Object.FindObjectOfType<ChopSticksController>();
         sb.AppendLine(string.Format(CultureInfo.InvariantCulture, "sticks: {0} {1:0}°", GameContext.ChopStickStatus,
             sticks != null ? sticks.transform.eulerAngles.z : 0f));
+        GameObject pots = GameObject.Find("PotContainer");
+        sb.AppendLine("pot: " + (pots != null && pots.transform.childCount > 0 ? pots.transform.GetChild(pots.transform.childCount - 1).name : "none"));
+        List<string> sounds = new List<string>();
+        foreach (AudioSource audio in UnityEngine.Object.FindObjectsOfType<AudioSource>())
+        {
+            if (audio.isPlaying)
+            {
+                sounds.Add(audio.name);
+            }
+        }
+        sb.AppendLine("sounds: " + (sounds.Count > 0 ? string.Join(", ", sounds) : "none"));
 
         sb.AppendLine("texts:");
         HashSet<Text> seen = new HashSet<Text>();

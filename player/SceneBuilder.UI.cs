@@ -261,6 +261,7 @@ public static partial class SceneBuilder
         for (int i = 0; i < stars.Length; i++)
         {
             stars[i] = UiImage(t, "Star" + (i + 1), 30, 30).gameObject;
+            UiText(stars[i].transform, "StarMark", "*", 20);
         }
 
         // The longest PotTheme.foods has 3 keys.
