@@ -189,16 +189,6 @@ public static class Host
         }
         sb.AppendLine("sounds: " + (sounds.Count > 0 ? string.Join(", ", sounds) : "none"));
 
-        List<string> playing = new List<string>();
-        foreach (AudioSource source in UnityEngine.Object.FindObjectsOfType<AudioSource>())
-        {
-            if (source.isPlaying)
-            {
-                playing.Add(source.name);
-            }
-        }
-        sb.AppendLine("playing: " + (playing.Count > 0 ? string.Join(", ", playing) : "nothing"));
-
         sb.AppendLine("texts:");
         HashSet<Text> seen = new HashSet<Text>();
         List<HEBaseUI> holders = new List<HEBaseUI>(shown);
