@@ -93,7 +93,9 @@ public static partial class SceneBuilder
 
     static InGameUI BuildInGameUI(Transform root)
     {
-        GameObject go = UiNode("InGameUI", root, UiWidth, UiHeight, false);
+        // Active at load, under every other screen, so UIManager's panel wakes with the scene (the B key plays
+        // a round without showing this screen).
+        GameObject go = UiNode("InGameUI", root, UiWidth, UiHeight);
         InGameUI ui = go.AddComponent<InGameUI>();
 
         // UIManager's panel: the score, the floating "+4", the miss marker and the special-food banners.

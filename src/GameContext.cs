@@ -2,7 +2,7 @@ using UnityEngine;
 
 /// <summary>
 /// Global state of the round. Reset clears the per-round fields at every GameStart; the chopsticks,
-/// the arm, the pot colour and the pot status stay as they are.
+/// the arm, the pot colour, the pot status and the pause (it follows Time.timeScale) stay as they are.
 /// </summary>
 public static class GameContext
 {
@@ -25,7 +25,6 @@ public static class GameContext
     public static void Reset()
     {
         InGame = false;
-        IsGamePause = false;
         InShowSpecialEffect = false;
         IsToGetFood = false;
         ToGetFoodTarget = null;

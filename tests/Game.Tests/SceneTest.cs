@@ -26,6 +26,9 @@ public abstract class SceneTest : IDisposable
     /// <summary>The app is started again on the same save.</summary>
     protected void Restart()
     {
+        // A new start also begins with the round's static state fresh.
+        GameContext.Reset();
+        GameContext.IsGamePause = false;
         SceneBuilder.Build();
         Host.Frames(5);
     }
