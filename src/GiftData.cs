@@ -100,10 +100,10 @@ public class GiftData
     {
         DateTime now = System.DateTime.Now;
         long preTime = LocalDataManager.Instance.GetOpenGiftTime();
-        // Measures the time since the last gift, which is then compared with the wait still left.
+        // Measures the time since the last gift, which is then compared with the wait for the next one.
         int duration = (int)((now.Ticks - preTime) * 0.0000001f);
 
-        int nextOpenLeftTime = GameDataManager.Instance.giftData.GetNextOpenLeftTime();
+        int nextOpenLeftTime = GameDataManager.Instance.giftData.GetNextOpenDuration();
 
         //上次打开时间是很久以前了
         if (duration >= nextOpenLeftTime)

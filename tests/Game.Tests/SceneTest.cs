@@ -26,6 +26,8 @@ public abstract class SceneTest : IDisposable
     /// <summary>The app is started again on the same save.</summary>
     protected void Restart()
     {
+        // A new app starts with the round state of GameContext (statics) at its first values.
+        GameContext.Reset();
         SceneBuilder.Build();
         Host.Frames(5);
     }
