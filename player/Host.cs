@@ -20,7 +20,7 @@ public static class Host
 
     /// <summary>
     /// Presses the active, interactable button of that name; where several match, the one in the
-    /// top-most shown screen or popup. False when there is none.
+    /// top-most shown screen or popup. False when there is none, or it lies under a popup.
     /// </summary>
     public static bool Click(string name)
     {
@@ -65,7 +65,7 @@ public static class Host
             }
             foreach (Toggle toggle in text.transform.parent.GetComponentsInChildren<Toggle>())
             {
-                if (toggle.enabled && toggle.interactable)
+                if (toggle.enabled && toggle.interactable && !IsCovered(toggle.transform))
                 {
                     return toggle;
                 }
@@ -263,7 +263,7 @@ public static class Host
         List<T> found = new List<T>();
         foreach (T item in UnityEngine.Object.FindObjectsOfType<T>())
         {
-            if (item.name == name && item.enabled && item.gameObject.activeInHierarchy && ok(item))
+            if (item.name == name && item.enabled && item.gameObject.activeInHierarchy && ok(item) && !IsCovered(item.transform))
             {
                 found.Add(item);
             }
@@ -284,6 +284,35 @@ public static class Host
             }
         }
         return found[0];
+    }
+
+    /// <summary>
+    /// Whether the backdrop or a shown screen or popup (the top bar aside) lies above it in the
+    /// canvas, so that a touch could not reach it.
+    /// </summary>
+    private static bool IsCovered(Transform item)
+    {
+        UIDirector director = HEUIManager<UIDirector>.Instance;
+        Transform top = item;
+        while (director != null && top.parent != null && top.parent != director.transform)
+        {
+            top = top.parent;
+        }
+        if (director == null || top.parent == null)
+        {
+            return false;
+        }
+        HEBaseUI[] shown = HEBaseUI.GetShownUIs();
+        for (int i = top.GetSiblingIndex() + 1; i < top.parent.childCount; i++)
+        {
+            GameObject above = top.parent.GetChild(i).gameObject;
+            HEBaseUI ui = above.GetComponent<HEBaseUI>();
+            if (above.activeSelf && (above == director.background || (ui != null && ui != director.topHead && Array.IndexOf(shown, ui) >= 0)))
+            {
+                return true;
+            }
+        }
+        return false;
     }
 
     private static bool IsUnder(Transform child, Transform root)

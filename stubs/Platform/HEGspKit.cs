@@ -12,7 +12,7 @@ public static class HEGspKit
     {
         if (Environment.GetEnvironmentVariable("HOTPOT_DEBUG") == "1")
         {
-            Engine.Print("[Analytics] " + category + " " + action + (string.IsNullOrEmpty(label) ? string.Empty : " " + label));
+            Console.Error.WriteLine("[Analytics] " + category + " " + action + (string.IsNullOrEmpty(label) ? string.Empty : " " + label));
         }
     }
 

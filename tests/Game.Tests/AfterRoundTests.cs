@@ -102,7 +102,7 @@ public class AfterRoundTests : SceneTest
         PlayRound(9);
         Host.Wait(5);
         Assert.True(Shows(UI.AppraisePopup));
-        Click("Button03");
+        Assert.True(Host.Key("Escape"));
         Host.Wait(1);
         Assert.Equal(UI.GameOverUI, Director.curUIType);
 
@@ -153,6 +153,15 @@ public class AfterRoundTests : SceneTest
         Assert.False(Active("btnGoGacha"));
         Assert.True(Active("btnGoMenu"));
         Assert.True(GameObject.Find("btnWatchAD").GetComponent<Button>().interactable);
+
+        Data.AddGold(100);
+        Data.foodData.UnLock100Food();
+        Click("btnReplay");
+        PlayRound();
+        ToGameOver();
+        Assert.False(Active("NewHigest"));
+        Assert.False(Active("btnGoGacha"));
+        Assert.True(Active("btnGoMenu"));
     }
 
     [Fact]
@@ -203,6 +212,7 @@ public class AfterRoundTests : SceneTest
         ToGameOver();
         int owned = Data.foodData.myFoods.Count;
         Click("btnGoGacha");
+        Assert.False(Host.Click("btnGoGacha"));
         Assert.Equal(200, Data.gold);
         Host.Wait(3);
         Assert.Equal(owned + 1, Data.foodData.myFoods.Count);
@@ -274,10 +284,14 @@ public class AfterRoundTests : SceneTest
         Click("Btn_close");
         Host.Wait(1);
         Assert.Equal("[Good Start]", Label("Desc"));
+        Click("btnShare");
+        Assert.Contains("[Share] I unlocked the achievement [Good Start] in Hot Pot!", Printed);
         Click("btnGoMenu");
         Host.Wait(1.5f);
         Assert.Equal(UI.GameAchievementUI, Director.curUIType);
         Assert.Equal("2/12", Label("AchievementInfoLabel"));
+        Click("btn_share");
+        Assert.Contains("[Share] I have unlocked 2 achievements", Printed);
         int newMarks;
         List<string> rows = AchievementRows(out newMarks);
         Assert.Equal(new[] { "[Good Start]", "[Regular]" }, rows.GetRange(0, 2));

@@ -50,8 +50,12 @@ public class MenuTests : SceneTest
     [Fact]
     public void FoodTogglesSelectAndTheLastCannotBeUnselectedAndTheRoundSpawnsOnlyThose()
     {
+        Data.foodData.UnlockFood(Mushrooms);
         Click("btnGoMenu");
         Host.Wait(1);
+        string look = Host.Look();
+        Assert.InRange(look.IndexOf("FoodName: Mushrooms"), 0, look.IndexOf("FoodName: Potato Slices"));
+        Assert.Contains("FoodSelectUI/CountTip: 4/12", look);
         Assert.True(Host.Toggle("Tofu", false));
         Assert.True(Host.Toggle("Beef Slices", false));
         Assert.True(Host.Toggle("Potato Slices", false));
@@ -97,7 +101,7 @@ public class MenuTests : SceneTest
     [Fact]
     public void TheLoginRewardIsClaimedInsideAWindowOnlyOnce()
     {
-        RewardWindows(0, 24);
+        RewardWindows(0, 24, 24, 24);
         Click("btnBonus");
         Host.Wait(1);
         Assert.True(Data.foodData.IsUnlock(Mushrooms));
@@ -106,7 +110,7 @@ public class MenuTests : SceneTest
 
         Click("btnClose");
         Host.Wait(1);
-        Assert.Contains("MainMenuUI/TimeLabel: 0:00-24:00", Host.Look());
+        Assert.Contains("MainMenuUI/TimeLabel: 24:00-24:00", Host.Look());
         Click("btnBonus");
         Host.Wait(1);
         Assert.Contains("popups: LoginRewardPopup", Host.Look());
@@ -166,6 +170,8 @@ public class MenuTests : SceneTest
         Assert.Contains("[Share] I picked up a free food in Hot Pot today! | " + image, Printed);
         Host.Wait(4);
         Assert.Contains("popups: NewFoodPopup", Host.Look());
+        Click("btnShare");
+        Assert.Contains("Mushrooms", Printed.Substring(Printed.LastIndexOf("[Share]")));
     }
 
     [Fact]
@@ -186,6 +192,7 @@ public class MenuTests : SceneTest
         Host.Wait(1);
         Click("Button02");
         Assert.Contains("[OpenURL] " + AppConfig.SinaUrl, Printed);
+        Assert.True(LocalDataManager.Instance.GetAppraised());
     }
 
     [Fact]

@@ -42,6 +42,7 @@ public class OnlineTests : SceneTest
         Host.Wait(1);
         Assert.True(PromotionShown);
         Assert.Equal(64, GameObject.Find("BtnAdForPromotion").GetComponent<Button>().image.sprite.texture.width);
+        Assert.Contains(System.IO.Directory.GetFiles(m_SaveDir, "*.png"), f => !f.EndsWith("_to_share.png"));
         Assert.True(Host.Key("Escape"));
         Host.Wait(1);
         Assert.False(PromotionShown);

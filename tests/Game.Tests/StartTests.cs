@@ -39,6 +39,9 @@ public class StartTests : SceneTest
     {
         Assert.True(Host.Toggle("ToggleSound", false));
         Assert.False(Data.EnableMusic);
+        Host.Wait(1);
+        Click("btnCoinPlus");
+        Assert.Contains("sounds: none", Host.Look());
 
         Restart();
         Assert.False(Data.EnableMusic);
