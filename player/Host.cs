@@ -20,17 +20,27 @@ public static class Host
 
     /// <summary>
     /// Presses the active, interactable button of that name; where several match, the one in the
-    /// top-most shown screen or popup. False when there is none.
+    /// top-most shown screen or popup; not one under an open popup's backdrop. False when there is none.
     /// </summary>
     public static bool Click(string name)
     {
-        Button button = FindTopMost<Button>(name, b => b.interactable);
+        Button button = FindTopMost<Button>(name, b => b.interactable && !UnderBackdrop(b.transform));
         if (button == null)
         {
             return false;
         }
         button.onClick.Invoke();
         return true;
+    }
+
+    private static bool UnderBackdrop(Transform t)
+    {
+        Transform backdrop = HEUIManager<UIDirector>.Instance.background.transform;
+        while (t.parent != null && t.parent != backdrop.parent)
+        {
+            t = t.parent;
+        }
+        return backdrop.gameObject.activeInHierarchy && t.parent == backdrop.parent && t.GetSiblingIndex() < backdrop.GetSiblingIndex();
     }
 
     /// <summary>
@@ -132,8 +142,8 @@ public static class Host
 
     /// <summary>
     /// What is on the screen: the screen and popups, gold, score, best, lives, the foods with their
-    /// state, the chopsticks' aim, the pot, the sounds playing, and the texts of the shown screens and
-    /// popups.
+    /// state, the chopsticks' aim, the pot, the sounds playing, and the texts and pictured foods of the
+    /// shown screens and popups.
     /// </summary>
     public static string Look()
     {
@@ -213,6 +223,14 @@ public static class Host
             foreach (Toggle toggle in ui.GetComponentsInChildren<Toggle>())
             {
                 sb.AppendLine("  " + ui.name + "/" + toggle.name + ": " + (toggle.isOn ? "on" : "off"));
+            }
+            foreach (Image image in ui.GetComponentsInChildren<Image>())
+            {
+                FoodInfo food = image.enabled && image.sprite != null ? Array.Find(data.foodData.foods, f => f.source == image.sprite) : null;
+                if (food != null)
+                {
+                    sb.AppendLine("  " + ui.name + "/" + image.name + ": " + HESingleton<HELocalization>.Instance.Translate(food.key, null, null));
+                }
             }
         }
         return sb.ToString();

@@ -123,6 +123,7 @@ public class MenuTests : SceneTest
         Assert.Contains("popups: LoginRewardPopup", look);
         Assert.Contains("LoginRewardPopup/TimeLabel: 24:00-24:00", look);
         Assert.False(Data.foodData.IsUnlock(Mushrooms));
+        Assert.False(Host.Click("btnStart"));
 
         Click("btnClose");
         Host.Wait(1);

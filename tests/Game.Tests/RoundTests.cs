@@ -91,6 +91,9 @@ public class RoundTests : SceneTest
     public void AnAimedTapGrabsTheFoodScoresAndANewOneRises()
     {
         StartRound();
+        string look = Host.Look();
+        Assert.Contains("aim: " + Target.name, look);
+        Assert.Contains(Target.name + " " + Target.foodKey + " Normal floating", look);
         FoodController food = Grab(f => !f.IsShine);
         Assert.Equal(1, Data.Score);
         Host.Wait(1);
@@ -249,6 +252,14 @@ public class RoundTests : SceneTest
     [Fact]
     public void EscapeTheBackgroundAndTheKeysPauseResumeAndRestart()
     {
+        Click("btnGoMenu");
+        Host.Wait(1);
+        Host.Key("Escape");
+        Host.Wait(1);
+        Assert.Equal(UIDirector.UIType.MainMenuUI, Director.curUIType);
+        Host.Key("Escape");
+        Assert.Contains("[Quit]", Printed);
+
         StartRound();
         Grab(f => !f.IsShine);
         Host.Key("Escape");

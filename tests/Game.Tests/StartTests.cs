@@ -23,6 +23,9 @@ public class StartTests : SceneTest
     {
         Assert.Equal(UIDirector.UIType.MainMenuUI, Director.curUIType);
         Assert.Equal(0, Data.gold);
+        string look = Host.Look();
+        Assert.Contains("TopHead/ToggleSound: on", look);
+        Assert.Contains("MainMenuUI/FoodImg: Mushrooms", look);
 
         Click("btnGoMenu");
         Host.Wait(1);
@@ -37,12 +40,19 @@ public class StartTests : SceneTest
     [Fact]
     public void SoundOffSurvivesARestart()
     {
+        Assert.Contains("BgMusic", Host.Look());
         Assert.True(Host.Toggle("ToggleSound", false));
+        Host.Frames(1);
         Assert.False(Data.EnableMusic);
+        Assert.DoesNotContain("BgMusic", Host.Look());
 
         Restart();
         Assert.False(Data.EnableMusic);
+        Assert.Contains("ToggleSound: off", Host.Look());
+        Assert.DoesNotContain("BgMusic", Host.Look());
         Assert.True(Host.Toggle("ToggleSound", true));
+        Host.Frames(1);
         Assert.True(Data.EnableMusic);
+        Assert.Contains("BgMusic", Host.Look());
     }
 }
