@@ -132,8 +132,8 @@ public static class Host
 
     /// <summary>
     /// What is on the screen: the screen and popups, gold, score, best, lives, the foods with their
-    /// state, the chopsticks' aim, the pot, the sounds playing, and the texts of the shown screens and
-    /// popups.
+    /// state, the chopsticks' aim, the pot, the sounds playing, and the texts and pictured foods of the
+    /// shown screens and popups.
     /// </summary>
     public static string Look()
     {
@@ -213,6 +213,14 @@ public static class Host
             foreach (Toggle toggle in ui.GetComponentsInChildren<Toggle>())
             {
                 sb.AppendLine("  " + ui.name + "/" + toggle.name + ": " + (toggle.isOn ? "on" : "off"));
+            }
+            foreach (Image image in ui.GetComponentsInChildren<Image>())
+            {
+                FoodInfo food = image.enabled && image.sprite != null ? Array.Find(data.foodData.foods, f => f.source == image.sprite) : null;
+                if (food != null)
+                {
+                    sb.AppendLine("  " + ui.name + "/" + image.name + ": " + HESingleton<HELocalization>.Instance.Translate(food.key, null, null));
+                }
             }
         }
         return sb.ToString();
