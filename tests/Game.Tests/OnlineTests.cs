@@ -23,6 +23,8 @@ public class OnlineTests : SceneTest
     private void StartWith(string server)
     {
         Environment.SetEnvironmentVariable("HOTPOT_SERVER", server);
+        // Before the scene is built, as it draws numbers too: a round scoring over 8 would stop at the rating prompt.
+        UnityEngine.Random.InitState(7);
         Restart();
         Host.Wait(1);
     }
@@ -107,7 +109,6 @@ public class OnlineTests : SceneTest
 
     private void PlayUntilGameOver()
     {
-        UnityEngine.Random.InitState(7);
         Click("btnStart");
         for (int i = 0; i < 40 && Director.curUIType != UIDirector.UIType.GameOverUI; i++)
         {
