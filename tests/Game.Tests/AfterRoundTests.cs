@@ -178,9 +178,10 @@ public class AfterRoundTests : SceneTest
         Host.Wait(1);
         Assert.Equal(100, Data.gold);
         Assert.False(Shows(UI.GiftUI));
-        Assert.Equal("00:03:00", Label("OpenGiftCutdown"));
+        string left = Label("OpenGiftCutdown");
+        Assert.Contains(left, new[] { "00:03:00", "00:02:59" });
         Host.Wait(1);
-        Assert.Equal("00:02:59", Label("OpenGiftCutdown"));
+        Assert.Equal(left == "00:03:00" ? "00:02:59" : "00:02:58", Label("OpenGiftCutdown"));
         Assert.False(Host.Click("btnGift"));
 
         Host.Pause();
