@@ -1,6 +1,4 @@
 // Stand-in for BestHTTP.HTTPResponse (BestHTTP plugin): the status and body of a finished request.
-using System.Text;
-
 namespace BestHTTP
 {
     public class HTTPResponse
@@ -14,10 +12,5 @@ namespace BestHTTP
         public int StatusCode { get; private set; }
 
         public byte[] Data { get; private set; }
-
-        public string DataAsText
-        {
-            get { return Encoding.UTF8.GetString(Data); }
-        }
     }
 }

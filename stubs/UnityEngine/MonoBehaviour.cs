@@ -52,11 +52,6 @@ namespace UnityEngine
         {
             Engine.StopCoroutines(this, methodName);
         }
-
-        public void StopAllCoroutines()
-        {
-            Engine.StopCoroutines(this, null);
-        }
     }
 
     public class YieldInstruction

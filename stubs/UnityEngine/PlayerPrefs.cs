@@ -3,7 +3,6 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Text.Json;
-using System.Text.Json.Serialization;
 
 namespace UnityEngine
 {
@@ -12,15 +11,10 @@ namespace UnityEngine
         private sealed class Store
         {
             public Dictionary<string, int> ints { get; set; } = new Dictionary<string, int>();
-            public Dictionary<string, float> floats { get; set; } = new Dictionary<string, float>();
             public Dictionary<string, string> strings { get; set; } = new Dictionary<string, string>();
         }
 
-        private static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions
-        {
-            WriteIndented = true,
-            NumberHandling = JsonNumberHandling.AllowNamedFloatingPointLiterals
-        };
+        private static readonly JsonSerializerOptions s_Options = new JsonSerializerOptions { WriteIndented = true };
 
         private static Dictionary<string, object> s_Values;
 
@@ -60,10 +54,6 @@ namespace UnityEngine
                 {
                     s_Values[kv.Key] = kv.Value;
                 }
-                foreach (var kv in store.floats ?? new Dictionary<string, float>())
-                {
-                    s_Values[kv.Key] = kv.Value;
-                }
                 foreach (var kv in store.strings ?? new Dictionary<string, string>())
                 {
                     s_Values[kv.Key] = kv.Value;
@@ -84,10 +74,6 @@ namespace UnityEngine
                 {
                     store.ints[kv.Key] = i;
                 }
-                else if (kv.Value is float f)
-                {
-                    store.floats[kv.Key] = f;
-                }
                 else
                 {
                     store.strings[kv.Key] = (string)kv.Value;
@@ -106,19 +92,12 @@ namespace UnityEngine
         }
 
         public static void SetInt(string key, int value) { Set(key, value); }
-        public static void SetFloat(string key, float value) { Set(key, value); }
         public static void SetString(string key, string value) { Set(key, value ?? ""); }
 
         public static int GetInt(string key, int defaultValue = 0)
         {
             object v;
             return Values.TryGetValue(key, out v) && v is int i ? i : defaultValue;
-        }
-
-        public static float GetFloat(string key, float defaultValue = 0f)
-        {
-            object v;
-            return Values.TryGetValue(key, out v) && v is float f ? f : defaultValue;
         }
 
         public static string GetString(string key, string defaultValue = "")
@@ -132,23 +111,10 @@ namespace UnityEngine
             return Values.ContainsKey(key);
         }
 
-        public static void DeleteKey(string key)
-        {
-            if (Values.Remove(key))
-            {
-                Write();
-            }
-        }
-
         public static void DeleteAll()
         {
             Values.Clear();
             Write();
-        }
-
-        /// <summary>Every change is already on disk.</summary>
-        public static void Save()
-        {
         }
     }
 }

@@ -4,7 +4,6 @@ namespace UnityEngine
     public static class Time
     {
         internal static double s_Time;
-        internal static double s_UnscaledTime;
         internal static bool s_InFixedUpdate;
         private static float s_TimeScale = 1f;
         private static float s_DeltaTime;
@@ -39,17 +38,6 @@ namespace UnityEngine
             get { return (float)s_Time; }
         }
 
-        public static float unscaledTime
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
-        /// <summary>Simulated: the sum of the real frame lengths given to Engine.Step.</summary>
-        public static float realtimeSinceStartup
-        {
-            get { return (float)s_UnscaledTime; }
-        }
-
         public static int frameCount
         {
             get { return s_FrameCount; }
@@ -61,13 +49,11 @@ namespace UnityEngine
             s_UnscaledDeltaTime = seconds;
             s_DeltaTime = seconds * s_TimeScale;
             s_Time += s_DeltaTime;
-            s_UnscaledTime += seconds;
         }
 
         internal static void Reset()
         {
             s_Time = 0;
-            s_UnscaledTime = 0;
             s_TimeScale = 1f;
             s_DeltaTime = 0;
             s_UnscaledDeltaTime = 0;
