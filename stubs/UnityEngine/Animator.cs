@@ -18,8 +18,6 @@ namespace UnityEngine
         private const int MaxSteps = 100;
 
         private static readonly Dictionary<string, Type> s_BehaviourTypes = new Dictionary<string, Type>();
-        private static readonly Dictionary<(Type, string), MethodInfo> s_EventMethods =
-            new Dictionary<(Type, string), MethodInfo>();
 
         public RuntimeAnimatorController runtimeAnimatorController;
         public AnimatorUpdateMode updateMode;
@@ -78,15 +76,6 @@ namespace UnityEngine
                 normalizedTime = normalizedTime,
                 restart = !float.IsNegativeInfinity(normalizedTime)
             });
-        }
-
-        public AnimatorStateInfo GetCurrentAnimatorStateInfo(int layerIndex)
-        {
-            if (m_State == null)
-            {
-                return new AnimatorStateInfo(null, 0f, 0f);
-            }
-            return new AnimatorStateInfo(m_State.Name, m_State.Length, m_Time);
         }
 
         internal override void OnEngineEnable()
@@ -222,14 +211,13 @@ namespace UnityEngine
         private bool EnterState(AnimatorStateData target, float time)
         {
             AnimatorStateData old = m_State;
-            float oldTime = m_Time;
             m_State = target;
             m_Time = time;
             m_AtEntry = true;
             int generation = ++m_Generation;
             if (old != null)
             {
-                AnimatorStateInfo info = new AnimatorStateInfo(old.Name, old.Length, oldTime);
+                AnimatorStateInfo info = new AnimatorStateInfo();
                 foreach (StateMachineBehaviour behaviour in GetBehaviours(old))
                 {
                     try
@@ -279,68 +267,24 @@ namespace UnityEngine
                 return;
             }
             bool received = false;
-            foreach (Component component in GetComponents<Component>())
+            foreach (MonoBehaviour component in GetComponents<MonoBehaviour>())
             {
                 if (!component)
                 {
                     continue;
                 }
-                MethodInfo method = FindEventMethod(component.GetType(), e.Function);
+                Type type = component.GetType();
+                MethodInfo method = Engine.FindMethod(type, e.Function, 1) ?? Engine.FindMethod(type, e.Function, 0);
                 if (method == null)
                 {
                     continue;
                 }
                 received = true;
-                object[] args = method.GetParameters().Length == 1 ? new object[] { e.IntParameter } : null;
-                try
-                {
-                    method.Invoke(component, args);
-                }
-                catch (TargetInvocationException ex)
-                {
-                    Console.Error.WriteLine("Animator " + name + ": event " + e.Function + " failed: " + ex.InnerException);
-                }
+                Engine.SendMessage(component, e.Function, method.GetParameters().Length == 1 ? new object[] { e.IntParameter } : new object[0]);
             }
             if (!received && Settings.DebugLog)
             {
                 Console.Error.WriteLine("Animator " + name + ": event " + e.Function + " has no receiver");
-            }
-        }
-
-        /// <summary>The most-derived method of that name taking nothing or one int, private ones included.</summary>
-        private static MethodInfo FindEventMethod(Type type, string function)
-        {
-            lock (s_EventMethods)
-            {
-                MethodInfo found;
-                if (s_EventMethods.TryGetValue((type, function), out found))
-                {
-                    return found;
-                }
-                const BindingFlags flags = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic |
-                                           BindingFlags.DeclaredOnly;
-                for (Type t = type; t != null && found == null; t = t.BaseType)
-                {
-                    foreach (MethodInfo method in t.GetMethods(flags))
-                    {
-                        if (method.Name != function || method.IsGenericMethodDefinition)
-                        {
-                            continue;
-                        }
-                        ParameterInfo[] parameters = method.GetParameters();
-                        if (parameters.Length == 0 ||
-                            (parameters.Length == 1 && parameters[0].ParameterType == typeof(int)))
-                        {
-                            found = method;
-                            if (parameters.Length == 1)
-                            {
-                                break;
-                            }
-                        }
-                    }
-                }
-                s_EventMethods[(type, function)] = found;
-                return found;
             }
         }
 
