@@ -63,7 +63,8 @@ namespace GoogleMobileAds.Api
         }
     }
 
-// The ad events are never raised: loads succeed, and a shown ad is never reported closed.
+// Loads succeed, so no load failure is raised; a shown interstitial is reported closed at once, as a player closing it
+// would. The rewarded video raises nothing.
 #pragma warning disable 0067
     public class InterstitialAd
     {
@@ -95,6 +96,10 @@ namespace GoogleMobileAds.Api
             }
             m_Loaded = false;
             UnityEngine.Engine.Print("[AdMob] interstitial shown");
+            if (OnAdClosed != null)
+            {
+                OnAdClosed(this, EventArgs.Empty);
+            }
         }
 
         public void Destroy()

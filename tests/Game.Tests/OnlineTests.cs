@@ -83,8 +83,11 @@ public class OnlineTests : SceneTest
         Assert.Equal(new[] { 100, 100 }, Data.adsData.interstitialAppearProbaility);
 
         LocalDataManager.Instance.SetFirstPlayTime(DateTime.Now.AddHours(-1).Ticks);
-        PlayUntilGameOver();
+        PlayUntilGameOver("btnStart");
         Assert.Contains("[AdMob] interstitial shown", Printed);
+        // The shown ad is closed, which loads the next one: the next round has its ad too.
+        PlayUntilGameOver("btnReplay");
+        Assert.Equal(2, Printed.Split("[AdMob] interstitial shown").Length - 1);
     }
 
     [Fact]
@@ -103,13 +106,14 @@ public class OnlineTests : SceneTest
             Assert.False(PromotionShown);
             Assert.Contains(DeveloperPage, Printed);
         }
-        PlayUntilGameOver();
+        PlayUntilGameOver("btnStart");
         Assert.DoesNotContain("interstitial", Printed);
     }
 
-    private void PlayUntilGameOver()
+    private void PlayUntilGameOver(string startButton)
     {
-        Click("btnStart");
+        Click(startButton);
+        Host.Wait(1);
         for (int i = 0; i < 40 && Director.curUIType != UIDirector.UIType.GameOverUI; i++)
         {
             Host.Click("btnOk");
