@@ -322,6 +322,7 @@ public static partial class SceneBuilder
         }
 
         GameObject judge = NewObject("judge", root.transform);
+        judge.layer = LayerMask.NameToLayer("Food");
         float half = pixels / 200f;
         PolygonCollider2D collider = judge.AddComponent<PolygonCollider2D>();
         collider.points = new[] { new Vector2(-half, -half), new Vector2(half, -half), new Vector2(half, half), new Vector2(-half, half) };

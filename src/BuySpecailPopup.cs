@@ -59,7 +59,8 @@ public class BuySpecailPopup : HEBaseUI
     }
     public override void OnClickEscapeButton()
     {
-        // Escape only plays the close animation, and m_NextUI keeps whatever the last click left.
+        // Escape closes like btnClose, so it opens no next screen.
+        m_NextUI = UIDirector.UIType.None;
         m_Animator.SetTrigger("Out");
     }
 

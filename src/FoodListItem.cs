@@ -21,17 +21,23 @@ public class FoodListItem : MonoBehaviour
     private GameObject[] m_Levels = null;
 
     private FoodInfo m_FoodInfo = null;
+    private int m_FontSize = 0;
 
     /// <summary>
     /// Fills one food row. Locked rows hide the selection and new marks and grey out the icon and
-    /// the level mark.
+    /// the level mark; unlocked rows show the selection and take the grey off.
     /// </summary>
     public void SetData(FoodInfo food, bool unlock, bool selected, bool newest)
     {
         m_FoodInfo = food;
 
-        // The size is read before the English shrink, so the font is chosen for the unscaled size.
-        int tmpFontSize = m_FoodName.fontSize;
+        // The size is kept from before the first English shrink, so the font is chosen for the
+        // unscaled size.
+        if (m_FontSize == 0)
+        {
+            m_FontSize = m_FoodName.fontSize;
+        }
+        int tmpFontSize = m_FontSize;
         if (HESingleton<FontManager>.Instance.HasCustomFont())
         {
             m_FoodName.font = HESingleton<FontManager>.Instance.ChooseFont(tmpFontSize);
@@ -40,9 +46,9 @@ public class FoodListItem : MonoBehaviour
         m_FoodName.text = HESingleton<HELocalization>.Instance.Translate(food.key);
         if (HESingleton<HELocalization>.Instance.GetCurrentLanguage() == "en-US")
         {
-            // This shrinks the current size and never restores it, so each call on English makes
-            // the text 20% smaller again, for example 30 then 24 then 19.
-            m_FoodName.fontSize = (int)(0.8f * m_FoodName.fontSize);
+            // The shrink is taken from the unscaled size, so filling the row again keeps it at 80%,
+            // for example 30 then 24.
+            m_FoodName.fontSize = (int)(0.8f * tmpFontSize);
         }
 
         if (food.source != null)
@@ -57,6 +63,8 @@ public class FoodListItem : MonoBehaviour
         if (unlock)
         {
             m_LockBg.SetActive(false);
+            m_SelectSign.gameObject.SetActive(true);
+            m_Icon.color = Color.white;
             SetSelected(selected);
             m_NewSign.SetActive(newest);
 
@@ -69,7 +77,7 @@ public class FoodListItem : MonoBehaviour
             m_SelectSign.gameObject.SetActive(false);
             m_NewSign.SetActive(false);
             m_LockBg.SetActive(true); 
-            // Unlocked rows never reset this colour, so a reused row keeps the grey.
+            // Unlocked rows set this colour back to white.
             m_Icon.color = new Color(0.53f, 0.53f, 0.53f, 1.0f);       
 
             SetLevels(true);
@@ -95,10 +103,10 @@ public class FoodListItem : MonoBehaviour
     {
         for (int i = 0; i < m_Levels.Length; ++i)
         {
-            // Only the active mark is greyed. The grey stays if the row is later set as unlocked.
-            if (isLock && (i+1) == m_FoodInfo.level)
+            // Only the active mark is greyed, and it is white again when the row is set as unlocked.
+            if ((i+1) == m_FoodInfo.level)
             {
-                m_Levels[i].GetComponent<Image>().color = new Color(0.53f, 0.53f, 0.53f, 1.0f);
+                m_Levels[i].GetComponent<Image>().color = isLock ? new Color(0.53f, 0.53f, 0.53f, 1.0f) : Color.white;
             }
             // Only the mark whose 1-based position equals the level is shown. A level of 0 or
             // above the count shows none.

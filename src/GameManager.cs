@@ -175,6 +175,7 @@ public class GameManager : HESingleton<GameManager>
         Debug.Log("GameReset");
         m_CanProduceAddLifeFood = false;
         m_ReviveTimesCurrentTurn = 0;
+        m_PickUpTimes = 0;
         HESingleton<GameDataManager>.Instance.ResetData();
         HESingleton<FoodGenerator>.Instance.Reset();
         GameContext.Reset();

@@ -299,7 +299,7 @@ public class GameOverUI : HEBaseUI
 
 	protected override void OnClickButtons(GameObject sender)
 	{
-		// Locks out input only after Replay, until the screen is shown again.
+		// Locks out input once an exit is chosen, until the screen is shown again.
 		if (!m_Clickable)
 		{
 			return;
@@ -311,6 +311,7 @@ public class GameOverUI : HEBaseUI
 		switch (sender.name)
 		{
 		case "btnHome":
+			m_Clickable = false;
 			m_GotoUIType = UIDirector.UIType.MainMenuUI;
 			m_NeedHideBackground = true;
 			if (m_AnimationEventSystem != null)
@@ -322,6 +323,7 @@ public class GameOverUI : HEBaseUI
 			m_Animator.SetTrigger("Out");
 			break;
         case "btnAchievement":
+			m_Clickable = false;
 			m_GotoUIType = UIDirector.UIType.GameAchievementUI;
 			m_NeedHideBackground = true;
 			if (m_AnimationEventSystem != null)
@@ -383,6 +385,7 @@ public class GameOverUI : HEBaseUI
 			break;
 		case "btnGoMenu":
 			// Goes to food selection without hiding the background.
+			m_Clickable = false;
 			m_GotoUIType = UIDirector.UIType.SelectFoodUI;
 			if (m_AnimationEventSystem != null)
 			{
@@ -445,9 +448,11 @@ public class GameOverUI : HEBaseUI
 
 	public override void OnClickEscapeButton()
 	{
-		// Escape acts only when no popup is on top, so it doesn't close this screen behind one.
-		if (HEUIManager<UIDirector>.Instance.popupCount == 0)
+		// Escape acts only when no popup is on top, so it doesn't close this screen behind one, and
+		// not once an exit is chosen.
+		if (m_Clickable && HEUIManager<UIDirector>.Instance.popupCount == 0)
 		{
+			m_Clickable = false;
 			m_GotoUIType = UIDirector.UIType.MainMenuUI;
 			m_NeedHideBackground = true;
 			if (m_AnimationEventSystem != null)

@@ -101,7 +101,7 @@ public class HEADPromotion : HESingleton<HEADPromotion>
         WWW wwwImage = new WWW(imageUrl);
         // 超时判断
         yield return wwwImage;
-           if (!wwwImage.isDone){
+           if (!wwwImage.isDone || !string.IsNullOrEmpty(wwwImage.error)){
 
                Debug.Log("LoadRemoteImage--->download failed");
                m_Delegate("failed", null, null, null);

@@ -131,13 +131,13 @@ public class MainMenuUI : HEBaseUI
 
         System.DateTime lookTime = new System.DateTime(lookAt);
         System.DateTime now = System.DateTime.Now;
-        // A look on the same calendar day at the same or an earlier segment is not a new segment,
-        // so the food stays. A look on another day always moves it on.
+        // A look on the same calendar day in the same segment is not a new segment, so the food
+        // stays. A look in an earlier segment or on another day moves it on.
         if (lookTime.Year == now.Year && lookTime.Month == now.Month && lookTime.Day == now.Day)
         {
             bool temp;
             int preIndex = GetNearSegmentIndex(lookTime, out temp);
-            if(preIndex <= nowIndex)
+            if(preIndex >= nowIndex)
             {
                 return;
             }

@@ -52,12 +52,12 @@ public class MoveController : MonoBehaviour
 
     private void GenerateNextPos()
     {
-        var pos = Vector3.zero;
+        var pos = CircleCenter;
         // Rejection sampling picks a point strictly inside the circle; a radius of zero never
         // satisfies the test and loops forever.
         do
         {
-            // Only x and y are sampled, so the target z is always 0.
+            // Only x and y are sampled, so the target keeps the centre's z.
             pos.x = Random.Range(CircleCenter.x - m_Radius, CircleCenter.x + m_Radius);
             pos.y = Random.Range(CircleCenter.y - m_Radius, CircleCenter.y + m_Radius);
 

@@ -26,9 +26,8 @@ public class PreJudgeGetFood : MonoBehaviour {
     void Update () {
         Vector3 tempLocalDist = m_EndPoint.position - m_StartPoint.position;
         float distance = Vector3.Distance(m_StartPoint.position, m_EndPoint.position);
-        // NameToLayer gives a layer index, not a mask bit, so the value passed here is not a mask
-        // for the Food layer.
-        RaycastHit2D[] hits = Physics2D.RaycastAll(m_StartPoint.position, tempLocalDist*2, distance, LayerMask.NameToLayer("Food"));
+        // NameToLayer gives a layer index, so it is shifted into the mask bit of the Food layer.
+        RaycastHit2D[] hits = Physics2D.RaycastAll(m_StartPoint.position, tempLocalDist*2, distance, 1 << LayerMask.NameToLayer("Food"));
         Debug.DrawRay(m_StartPoint.position, tempLocalDist * 2, Color.red, 1);
         foreach (RaycastHit2D hit in hits) {
             if (hit.collider != null) {

@@ -333,12 +333,14 @@ namespace UnityEngine
 
     public struct LayerMask
     {
+        /// <summary>The layers of the project: Unity's Default and UI, and its own Food (the foods' colliders); -1 for another name.</summary>
         public static int NameToLayer(string layerName)
         {
             switch (layerName)
             {
                 case "Default": return 0;
                 case "UI": return 5;
+                case "Food": return 8;
                 default: return -1;
             }
         }

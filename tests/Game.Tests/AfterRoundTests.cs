@@ -261,6 +261,8 @@ public class AfterRoundTests : SceneTest
         PlayRound();
         ToGameOver();
         Click("btnHome");
+        // A tap while the screen leaves does not undo the way home.
+        Click("btnRanking");
         Host.Wait(1);
         Assert.Equal(UI.MainMenuUI, Director.curUIType);
     }

@@ -241,6 +241,15 @@ public class MenuTests : SceneTest
         Host.Wait(1);
         Assert.Contains("LoginRewardPopup/FoodName: Meatballs", Host.Look());
         Assert.Equal(Mushrooms, Data.foodData.loginLeftFoods.Last());
+
+        // A later window of the same day offers the next one too (there is no earlier hour before 1:00).
+        if (DateTime.Now.Hour > 0)
+        {
+            string offered = Data.foodData.loginLeftFoods[0];
+            Data.SetLookLoginRewardTime(DateTime.Today.Ticks);
+            RewardWindows(0, 1, 1, 24);
+            Assert.Equal(offered, Data.foodData.loginLeftFoods.Last());
+        }
     }
 
     [Fact]

@@ -1,6 +1,8 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
+using System.Text;
+using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -10,14 +12,48 @@ public class OnlineTests : SceneTest
     private const string DeveloperPage = "[OpenURL] https://play.google.com/store/apps/developer?id=Example+Studio";
     private static readonly int s_Port = StartServer();
 
-    private static int StartServer()
+    private static int FreePort()
     {
         TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
         probe.Start();
         int port = ((IPEndPoint)probe.LocalEndpoint).Port;
         probe.Stop();
+        return port;
+    }
+
+    private static int StartServer()
+    {
+        int port = FreePort();
         PromoServer.Start(port);
         return port;
+    }
+
+    /// <summary>A server that answers the promotion but not its image, and nothing else.</summary>
+    private static string StartServerWithoutImage()
+    {
+        string server = "http://127.0.0.1:" + FreePort() + "/";
+        HttpListener listener = new HttpListener();
+        listener.Prefixes.Add(server);
+        listener.Start();
+        new Thread(() =>
+        {
+            while (true)
+            {
+                HttpListenerContext context = listener.GetContext();
+                byte[] body = new byte[0];
+                if (context.Request.Url.AbsolutePath == "/promotion.php")
+                {
+                    body = Encoding.UTF8.GetBytes("{\"LinkUrl\": \"https://x.example/app\", \"ImageUrl\": \"https://promo.example/none.png\", \"bundleId\": \"com.example.other\"}");
+                }
+                else
+                {
+                    context.Response.StatusCode = 404;
+                }
+                context.Response.OutputStream.Write(body, 0, body.Length);
+                context.Response.Close();
+            }
+        }) { IsBackground = true }.Start();
+        return server;
     }
 
     private void StartWith(string server)
@@ -93,7 +129,7 @@ public class OnlineTests : SceneTest
     [Fact]
     public void WithoutAnAnsweringServerThereIsNoPromotionAndTheDefaultsStay()
     {
-        foreach (string server in new[] { null, "http://127.0.0.1:" + s_Port + "/missing" })
+        foreach (string server in new[] { null, "http://127.0.0.1:" + s_Port + "/missing", StartServerWithoutImage() })
         {
             StartWith(server);
             Assert.Null(GameObject.Find("RedPoint"));
@@ -105,6 +141,7 @@ public class OnlineTests : SceneTest
             Host.Wait(1);
             Assert.False(PromotionShown);
             Assert.Contains(DeveloperPage, Printed);
+            Assert.DoesNotContain(System.IO.Directory.GetFiles(m_SaveDir, "*.png"), f => !f.EndsWith("_to_share.png"));
         }
         PlayUntilGameOver("btnStart");
         Assert.DoesNotContain("interstitial", Printed);

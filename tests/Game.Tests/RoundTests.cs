@@ -261,7 +261,11 @@ public class RoundTests : SceneTest
         Assert.Contains("[Quit]", Printed);
 
         StartRound();
-        Grab(f => !f.IsShine);
+        for (int i = 0; i < 20; i++)
+        {
+            Grab(f => !f.IsShine);
+        }
+        Assert.Equal(1f, HESingleton<GameManager>.Instance.FloatMinusTime);
         Host.Key("Escape");
         Assert.True(Shown(UIDirector.UIType.PausePopup));
         Host.Key("Escape");
@@ -275,6 +279,10 @@ public class RoundTests : SceneTest
         Click("btn_startPause");
         Assert.Equal(0, Director.popupCount);
         Assert.True(Until(Aimed, 5));
+        // The restarted round counts its picks from none.
+        Host.Tap();
+        Assert.True(Until(Idle, 5));
+        Assert.Equal(0f, HESingleton<GameManager>.Instance.FloatMinusTime);
 
         Host.Key("A");
         Assert.Equal(0f, Time.timeScale);
