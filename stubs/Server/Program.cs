@@ -22,9 +22,14 @@ public static class PromoServer
     /// <summary>Starts answering in the background; the answers are read from served.json beside the program.</summary>
     public static HttpListener Start(int port)
     {
+        return Start(port, File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "served.json")));
+    }
+
+    /// <summary>Starts answering in the background with answers written as in served.json.</summary>
+    public static HttpListener Start(int port, string servedJson)
+    {
         string folder = AppContext.BaseDirectory;
-        Dictionary<string, JsonElement> served = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(
-            File.ReadAllText(Path.Combine(folder, "served.json")));
+        Dictionary<string, JsonElement> served = JsonSerializer.Deserialize<Dictionary<string, JsonElement>>(servedJson);
         HttpListener listener = new HttpListener();
         listener.Prefixes.Add("http://127.0.0.1:" + port + "/");
         listener.Start();

@@ -1,8 +1,6 @@
 using System;
 using System.Net;
 using System.Net.Sockets;
-using System.Text;
-using System.Threading;
 using UnityEngine;
 using UnityEngine.UI;
 using Xunit;
@@ -28,32 +26,12 @@ public class OnlineTests : SceneTest
         return port;
     }
 
-    /// <summary>A server that answers the promotion but not its image, and nothing else.</summary>
+    /// <summary>A server that answers the promotion with an image that it does not serve, and nothing else.</summary>
     private static string StartServerWithoutImage()
     {
-        string server = "http://127.0.0.1:" + FreePort() + "/";
-        HttpListener listener = new HttpListener();
-        listener.Prefixes.Add(server);
-        listener.Start();
-        new Thread(() =>
-        {
-            while (true)
-            {
-                HttpListenerContext context = listener.GetContext();
-                byte[] body = new byte[0];
-                if (context.Request.Url.AbsolutePath == "/promotion.php")
-                {
-                    body = Encoding.UTF8.GetBytes("{\"LinkUrl\": \"https://x.example/app\", \"ImageUrl\": \"https://promo.example/none.png\", \"bundleId\": \"com.example.other\"}");
-                }
-                else
-                {
-                    context.Response.StatusCode = 404;
-                }
-                context.Response.OutputStream.Write(body, 0, body.Length);
-                context.Response.Close();
-            }
-        }) { IsBackground = true }.Start();
-        return server;
+        int port = FreePort();
+        PromoServer.Start(port, "{\"/promotion.php\": {\"LinkUrl\": \"https://x.example/app\", \"ImageUrl\": \"https://promo.example/none.png\", \"bundleId\": \"com.example.other\"}}");
+        return "http://127.0.0.1:" + port;
     }
 
     private void StartWith(string server)
