@@ -46,10 +46,10 @@ public class AdManager : MonoBehaviour
     private void RequestBanner()
     {
         string adUnitId = "YOUR_ADMOB_BANNER_AD_UNIT_ID";
-        this.m_BannerView = new BannerView(adUnitId, AdSize.MediumRectangle, AdPosition.Top);
+        m_BannerView = new BannerView(adUnitId, AdSize.MediumRectangle, AdPosition.Top);
 
-        this.m_BannerView.LoadAd(new AdRequest.Builder().Build());
-        this.m_BannerView.Hide();
+        m_BannerView.LoadAd(new AdRequest.Builder().Build());
+        m_BannerView.Hide();
     }
 
     public void SetBannerViewEnable(bool enable)
@@ -76,21 +76,21 @@ public class AdManager : MonoBehaviour
         string adUnitId = "YOUR_ADMOB_INTERSTITIAL_AD_UNIT_ID";
 
         // Clean up interstitial ad before creating a new one.
-        if (this.m_Interstitial != null)
+        if (m_Interstitial != null)
         {
             m_Interstitial.OnAdFailedToLoad -= InterstitialAdFailedToLoad;
             m_Interstitial.OnAdClosed -= InterstitialAdClosed;
 
-            this.m_Interstitial.Destroy();
+            m_Interstitial.Destroy();
             m_Interstitial = null;
         }
 
         // Create an interstitial.
-        this.m_Interstitial = new InterstitialAd(adUnitId);
+        m_Interstitial = new InterstitialAd(adUnitId);
         m_Interstitial.OnAdFailedToLoad += InterstitialAdFailedToLoad;
         m_Interstitial.OnAdClosed += InterstitialAdClosed;
         // Load the interstitial with the request.
-        this.m_Interstitial.LoadAd(new AdRequest.Builder().Build());
+        m_Interstitial.LoadAd(new AdRequest.Builder().Build());
     }
 
     private void InterstitialAdFailedToLoad(object sender, AdFailedToLoadEventArgs e)
@@ -142,7 +142,7 @@ public class AdManager : MonoBehaviour
         }
         m_IsNeedRequestAdmobVideo = false;
         string adUnitId = "YOUR_ADMOB_REWARDED_AD_UNIT_ID";
-        this.m_RewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), adUnitId);
+        m_RewardBasedVideo.LoadAd(new AdRequest.Builder().Build(), adUnitId);
         
     }
 
@@ -160,7 +160,7 @@ public class AdManager : MonoBehaviour
     {
         if (IsAdmobVideoReady())
         {
-            this.m_RewardBasedVideo.Show();
+            m_RewardBasedVideo.Show();
         }
     }
     

@@ -42,7 +42,7 @@ public class GiftUI : HEBaseUI
 		gameObject.SetActive(true);
 		m_Animator.SetTrigger("In");
 		// Places the background just under this popup.
-		HEUIManager<UIDirector>.Instance.ChangeBackgroundZOrder(base.transform.GetSiblingIndex() - 1);
+		HEUIManager<UIDirector>.Instance.ChangeBackgroundZOrder(transform.GetSiblingIndex() - 1);
 		m_IsFirstTime = false;
 		m_GetedReward = false;
 		int openGiftTimes = HESingleton<GameDataManager>.Instance.GetOpenGiftTimes();

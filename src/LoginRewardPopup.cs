@@ -44,7 +44,7 @@ public class LoginRewardPopup : HEBaseUI
 		m_Animator.SetTrigger("In");
 		HEUIManager<UIDirector>.Instance.ShowBackground(false);
 		// Moves the background just beneath this popup.
-		HEUIManager<UIDirector>.Instance.ChangeBackgroundZOrder(base.transform.GetSiblingIndex() - 1);
+		HEUIManager<UIDirector>.Instance.ChangeBackgroundZOrder(transform.GetSiblingIndex() - 1);
 		SetupContent();
 	}
 

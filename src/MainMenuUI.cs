@@ -61,12 +61,12 @@ public class MainMenuUI : HEBaseUI
 
     protected override void DidHideUI()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
     }
 
     protected override void DidShowUI()
     {
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         HEUIManager<UIDirector>.Instance.topHead.ShowSoundButton();
 
         SetLoginReward();

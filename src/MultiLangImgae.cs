@@ -24,7 +24,7 @@ public class MultiLangImgae : MonoBehaviour
         Sprite currentImg = GetCurrentLangSprite();
         if (currentImg != null)
         {
-            this.GetComponent<Image>().sprite = currentImg;
+            GetComponent<Image>().sprite = currentImg;
             RectTransform rt = GetComponent<RectTransform>();
             rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, currentImg.bounds.size.x * 100f);
             rt.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, currentImg.bounds.size.y * 100f);

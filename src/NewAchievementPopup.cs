@@ -23,13 +23,13 @@ public class NewAchievementPopup : HEBaseUI
     {
         // Marks this achievement as shown so the queue moves on to the next one.
         HESingleton<GameAchievement>.Instance.SetArchievementFirstComplete(m_Achievement.id);
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         HEUIManager<UIDirector>.Instance.HideBackground();
     }
 
     protected override void DidShowUI()
     {
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         m_Animator.SetTrigger("In");
         HEUIManager<UIDirector>.Instance.ShowBackground(false);
 

@@ -48,7 +48,7 @@ public class NewFoodPopup : HEBaseUI
 
     protected override void DidHideUI()
     {
-        base.gameObject.SetActive(false);
+        gameObject.SetActive(false);
         if(m_GetFromType == FromType.Gacha)
         {
             // After gacha the shared background stays up for the screen beneath, moved down in the
@@ -64,7 +64,7 @@ public class NewFoodPopup : HEBaseUI
     protected override void DidShowUI()
     {
         m_Clickable = true;
-        base.gameObject.SetActive(true);
+        gameObject.SetActive(true);
         m_Animator.SetTrigger("In");
         if (m_GetFromType == FromType.Login)
         {

@@ -33,13 +33,13 @@ public class ShareManager : HESingleton<ShareManager>
     /// </summary>
     public void ExtractShareData()
     {
-        if (!System.IO.File.Exists(this.GetShareIconFullpath()))
+        if (!System.IO.File.Exists(GetShareIconFullpath()))
         {
             byte[] bytes = m_AppIcon.EncodeToPNG();
             string filePath = Application.persistentDataPath + "/" + wechatShareIconName;
             System.IO.File.WriteAllBytes(filePath, bytes);
         }
-        if (!System.IO.File.Exists(this.GetGlobalShareFullpath()))
+        if (!System.IO.File.Exists(GetGlobalShareFullpath()))
         {
             byte[] bytes = m_ShareImg.EncodeToPNG();
             string filePath = Application.persistentDataPath + "/" + globalShareName;
@@ -49,7 +49,7 @@ public class ShareManager : HESingleton<ShareManager>
 
     public void ShareNormalWechat(string msg)
     {
-        this.ShareLoginWechat(msg);
+        ShareLoginWechat(msg);
     }
 
     /// <summary>
@@ -72,13 +72,13 @@ public class ShareManager : HESingleton<ShareManager>
         m_ShareScreenShotController.CaptureGameOverTexture(wechatGameOverShareName, msg, score);
         // Sharing waits 0.8 seconds so the captured image can be written before it is read from
         // its path.
-        StartCoroutine(this.OnCaptureComplete(GetShareGameOverFullpath()));
+        StartCoroutine(OnCaptureComplete(GetShareGameOverFullpath()));
     }
 
     public void ShareAchievementWechat(string msg)
     {
         m_ShareScreenShotController.CaptureAchievementTexture(wechatNewAchievementShareName, msg);
-        StartCoroutine(this.OnCaptureComplete(GetShareNewAchievementFullpath()));
+        StartCoroutine(OnCaptureComplete(GetShareNewAchievementFullpath()));
     }
 
     IEnumerator OnCaptureComplete(string path)
