@@ -35,11 +35,11 @@ public class AnimationEventSystem : MonoBehaviour {
     }
 
     /// <summary>
-    /// The completion message is always 2.
+    /// The completion message is always AnimationEvent.hideComplete.
     /// </summary>
     public void TriggerCompleteEvent() {
         if (OnAnimationEvent != null) {
-            OnAnimationEvent(new AnimationEventArgs(2));
+            OnAnimationEvent(new AnimationEventArgs(AnimationEvent.hideComplete));
         }
     }
 

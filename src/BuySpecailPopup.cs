@@ -93,9 +93,9 @@ public class BuySpecailPopup : HEBaseUI
 
     private void OnCloseComplete(AnimationEventArgs args)
     {
-        // Only animation event message 2 ends the close. Other events from the same animator are
+        // Only the hideComplete message ends the close. Other events from the same animator are
         // ignored.
-        if (args.message == 2)
+        if (args.message == AnimationEvent.hideComplete)
         {
             // The popup is hidden first, then the next screen is opened.
             HEUIManager<UIDirector>.Instance.HidePopup(UIDirector.UIType.BuySpecailPopup);

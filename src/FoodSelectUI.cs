@@ -263,7 +263,7 @@ public class FoodSelectUI : HEBaseUI {
         {
             // sp list size 
             m_FoodList.content.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
-            m_FoodListContent.transform.localPosition = new Vector3(0f, 0f, 0f);
+            m_FoodListContent.transform.localPosition = Vector3.zero;
         }
         // The stored start position is derived from the final height, so later calls to
         // UpdateState reset the scroll to the top of this layout. In the locked branch this

@@ -175,7 +175,7 @@ public class GameOverUI : HEBaseUI
 		Text[] componentsInChildren = m_GiftBtn.GetComponentsInChildren<Text>();
 		foreach (Text text in componentsInChildren)
 		{
-			text.color = new Color(1f, 1f, 1f, 1f);
+			text.color = Color.white;
 		}
 	}
 
@@ -219,7 +219,7 @@ public class GameOverUI : HEBaseUI
 		Text[] componentsInChildren = m_WatchAdBtn.GetComponentsInChildren<Text>();
 		foreach (Text text in componentsInChildren)
 		{
-			text.color = new Color(1f, 1f, 1f, 1f);
+			text.color = Color.white;
 		}
 		m_WatchAdBtn.gameObject.SetActive(true);
 		HEGspKit.DC101("ads", "display_video_ads", string.Empty);

@@ -279,7 +279,7 @@ public class MainMenuUI : HEBaseUI
             Image image = parent.GetChild(i).GetComponent<Image>();
             if (image != null)
             {
-                image.color = new Color(1, 1, 1);
+                image.color = Color.white;
             }
         }
     }

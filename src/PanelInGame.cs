@@ -103,7 +103,7 @@ public class PanelInGame : BaseUI
 		go.transform.localScale = Vector3.one;
 		// This floats the "+4" up by one world unit over one second; nothing here destroys the
 		// instance.
-		go.transform.DOBlendableMoveBy (new Vector3 (0, 1, 0), 1);
+		go.transform.DOBlendableMoveBy (Vector3.up, 1);
 	}
 
 	public void HideSpecialFoodEffect()
