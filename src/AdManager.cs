@@ -191,8 +191,6 @@ public class AdManager : MonoBehaviour
             m_RewardVideoAdCallback.resultCallback(ShowResult.Finished);
             m_RewardVideoAdCallback = null;
         }
-        string type = args.Type;
-        double amount = args.Amount;
     }
     
 

@@ -121,9 +121,7 @@ public class AudioManager : HESingleton<AudioManager> {
 
     public void PlayGetFoodEffect()
     {
-        AudioSource backGround = m_GetFoodSounds[Random.Range(0, m_GetFoodSounds.Count)];
-
-        PlayEffect(backGround);
+        PlayEffect(m_GetFoodSounds[Random.Range(0, m_GetFoodSounds.Count)]);
     }
 
     public void PlayPerfectEffect()

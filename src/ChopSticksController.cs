@@ -179,17 +179,9 @@ public class ChopSticksController : MonoBehaviour {
         Vector3 startPosition = m_TopTransform.position;
         //先判断从左边还是右边，做一个圆周运动
 
-        bool IsLeft = true;
         // A swing of z in (270, 360) or [0, 90) counts as left; this picks which side of the chord
         // the circle centre lies on.
-        if (m_Transform.localEulerAngles.z > 270f || m_Transform.localEulerAngles.z < 90f)
-        {
-            IsLeft = true;
-        }
-        else
-        {
-            IsLeft = false;
-        }
+        bool IsLeft = m_Transform.localEulerAngles.z > 270f || m_Transform.localEulerAngles.z < 90f;
         Vector3 center;
         if (IsLeft)
         {
@@ -232,7 +224,6 @@ public class ChopSticksController : MonoBehaviour {
         Vector3 targetAngle = new Vector3(0, 0, 180);
         Vector3 targetSmallAngle = Vector3.zero;
         Vector3 startScale = m_ArmTransform.localScale;
-        Vector3 startAngles = m_Transform.localEulerAngles;
         Vector3 startSmallAngles = m_SticksTransform.localEulerAngles;
         // The swing aims for whichever of 0, 180 or 360 is nearest, so the lerp takes the short
         // way round.

@@ -50,7 +50,6 @@ public class FoodFaceController : MonoBehaviour
     private int GetFoodLevel()
     {
         var key = GetComponent<FoodController>().foodKey;
-        var foodLevel = HESingleton<GameDataManager>.Instance.foodData.GetFoodLevel(key);
-        return foodLevel;
+        return HESingleton<GameDataManager>.Instance.foodData.GetFoodLevel(key);
     }
 }

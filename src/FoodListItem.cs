@@ -37,10 +37,9 @@ public class FoodListItem : MonoBehaviour
         {
             m_FontSize = m_FoodName.fontSize;
         }
-        int tmpFontSize = m_FontSize;
         if (HESingleton<FontManager>.Instance.HasCustomFont())
         {
-            m_FoodName.font = HESingleton<FontManager>.Instance.ChooseFont(tmpFontSize);
+            m_FoodName.font = HESingleton<FontManager>.Instance.ChooseFont(m_FontSize);
         }
 
         m_FoodName.text = HESingleton<HELocalization>.Instance.Translate(food.key);
@@ -48,7 +47,7 @@ public class FoodListItem : MonoBehaviour
         {
             // The shrink is taken from the unscaled size, so filling the row again keeps it at 80%,
             // for example 30 then 24.
-            m_FoodName.fontSize = (int)(0.8f * tmpFontSize);
+            m_FoodName.fontSize = (int)(0.8f * m_FontSize);
         }
 
         if (food.source != null)

@@ -242,14 +242,13 @@ public class FoodSelectUI : HEBaseUI {
         m_FoodListContent.GetComponent<RectTransform>().SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, height);
         if (!m_FoodData.IsSpecailFoodUnLock())
         {
-            Vector3 newPos = m_FoodListContent.transform.localPosition;
             // While the special food is locked, the outer content also has to make room for the
             // special banner of m_SpecialHeight above the grid. Example: a grid of 800 becomes
             // 1190, and the content sits at y = -595 before the padding brings its size to 1210.
             height = height + m_SpecialHeight;
 
             // sp list size 
-            newPos = m_FoodList.content.transform.localPosition;
+            Vector3 newPos = m_FoodList.content.transform.localPosition;
             newPos.y = -height * 0.5f;
             m_FoodList.content.transform.localPosition = newPos;
             height = height + m_SpecailPadding;
@@ -325,15 +324,14 @@ public class FoodSelectUI : HEBaseUI {
         {
             Debug.Log(myFoods[i]);
             // This throws if a key in myFoods is missing from the food map.
-            var dishObj = CreateFoodItem(foodMap[myFoods[i]], true);
-           
+            CreateFoodItem(foodMap[myFoods[i]], true);
         }
         FoodInfo[] foods = data.foods;
         FoodInfo[] lockFoods = SortFoodByLeve(data.GetLockFoods());
         Debug.Log(lockFoods.Length + "," + data.GetLockFoods().Length);
         for(int i=0; i< lockFoods.Length; i++)
         {
-            var dishObj = CreateFoodItem(lockFoods[i], false);
+            CreateFoodItem(lockFoods[i], false);
         }
         // The listeners are registered only on freshly created toggles. ClearFoodList destroys the
         // old items before each rebuild, so listeners never stack on the same item.
@@ -564,11 +562,10 @@ public class FoodSelectUI : HEBaseUI {
 
     private void DoWeChatShareIconWithLinkChangedToPicShare(string text)
     {
-        string textShort = null;
         // This drops everything up to and including the first full-width '！'. If the text has no
         // such mark, the split returns the whole string, and Substring with Length+1 throws.
         int seg = text.Split('！')[0].Length + 1;
-        textShort = text.Substring(seg);
+        string textShort = text.Substring(seg);
         HESingleton<ShareManager>.Instance.ShareNormalWechat(textShort);
     }
 }

@@ -253,11 +253,10 @@ public class GameAchievementUI : HEBaseUI
 
     private void DoWeChatShareIconWithLinkChangedToPicShare(string text)
     {
-        string textShort = null;
         // If the text has no full-width '！', the split returns the whole string, and Substring
         // with Length+1 throws.
         int seg = text.Split('！')[0].Length + 1;
-        textShort = text.Substring(seg);
+        string textShort = text.Substring(seg);
         HESingleton<ShareManager>.Instance.ShareNormalWechat(textShort);
     }
 }

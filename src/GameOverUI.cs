@@ -154,8 +154,7 @@ public class GameOverUI : HEBaseUI
 	/// </summary>
 	public void CheckGachaBtn()
 	{
-		bool flag = HESingleton<GameDataManager>.Instance.gold >= 100;
-		if (flag && HESingleton<GameDataManager>.Instance.foodData.GetLockFoods().Length > 0)
+		if (HESingleton<GameDataManager>.Instance.gold >= 100 && HESingleton<GameDataManager>.Instance.foodData.GetLockFoods().Length > 0)
 		{
 			m_GachaBtn.SetActive(true);
 			m_GotoMenuBtn.SetActive(false);
@@ -172,8 +171,7 @@ public class GameOverUI : HEBaseUI
 		m_OpenGiftCutdownLabel.gameObject.SetActive(false);
 		m_OpenGiftSign.SetActive(true);
 		m_GiftBtn.GetComponent<Button>().interactable = true;
-		Text[] componentsInChildren = m_GiftBtn.GetComponentsInChildren<Text>();
-		foreach (Text text in componentsInChildren)
+		foreach (Text text in m_GiftBtn.GetComponentsInChildren<Text>())
 		{
 			text.color = Color.white;
 		}
@@ -184,8 +182,7 @@ public class GameOverUI : HEBaseUI
 		m_OpenGiftCutdownLabel.gameObject.SetActive(true);
 		m_OpenGiftSign.SetActive(false);
 		m_GiftBtn.GetComponent<Button>().interactable = false;
-		Text[] componentsInChildren = m_GiftBtn.GetComponentsInChildren<Text>();
-		foreach (Text text in componentsInChildren)
+		foreach (Text text in m_GiftBtn.GetComponentsInChildren<Text>())
 		{
 			text.color = new Color(0.78f, 0.78f, 0.78f, 1f);
 		}
@@ -216,8 +213,7 @@ public class GameOverUI : HEBaseUI
 	private void EnableWatchAd()
 	{
 		m_WatchAdBtn.interactable = true;
-		Text[] componentsInChildren = m_WatchAdBtn.GetComponentsInChildren<Text>();
-		foreach (Text text in componentsInChildren)
+		foreach (Text text in m_WatchAdBtn.GetComponentsInChildren<Text>())
 		{
 			text.color = Color.white;
 		}
@@ -228,8 +224,7 @@ public class GameOverUI : HEBaseUI
 	private void DisableWatchAd()
 	{
 		m_WatchAdBtn.interactable = false;
-		Text[] componentsInChildren = m_WatchAdBtn.GetComponentsInChildren<Text>();
-		foreach (Text text in componentsInChildren)
+		foreach (Text text in m_WatchAdBtn.GetComponentsInChildren<Text>())
 		{
 			text.color = new Color(0.6f, 0.6f, 0.6f, 1f);
 		}

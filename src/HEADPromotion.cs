@@ -63,8 +63,7 @@ public class HEADPromotion : HESingleton<HEADPromotion>
             {
                 fileMD5 += Convert.ToString(result[i], 16);
             }
-            string imageName = fileMD5;
-            string filePath = System.IO.Path.Combine(Application.persistentDataPath, imageName + ".png");
+            string filePath = System.IO.Path.Combine(Application.persistentDataPath, fileMD5 + ".png");
             Debug.Log("LoadRemoteConfig--->filePath is" + filePath);
 
 

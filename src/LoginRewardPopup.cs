@@ -84,19 +84,17 @@ public class LoginRewardPopup : HEBaseUI
 
 	private void HideGameObjects(GameObject[] objs)
 	{
-		GameObject[] array = objs;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject obj in objs)
 		{
-			gameObject.SetActive(false);
+			obj.SetActive(false);
 		}
 	}
 
 	private void ShowGameObjects(GameObject[] objs)
 	{
-		GameObject[] array = objs;
-		foreach (GameObject gameObject in array)
+		foreach (GameObject obj in objs)
 		{
-			gameObject.SetActive(true);
+			obj.SetActive(true);
 		}
 	}
 

@@ -181,12 +181,10 @@ public class MainMenuUI : HEBaseUI
             m_LoginRewardBtn.SetActive(true);
 
             
-            int currentHour = System.DateTime.Now.Hour;
-            int index = 0;
-            bool open = false;
+            bool open;
             // The index is stored before the increment below, so m_segmentIndex always names the
             // segment the player is in now, not the one shown next.
-            index = GetNearSegmentIndex(System.DateTime.Now, out open);
+            int index = GetNearSegmentIndex(System.DateTime.Now, out open);
             m_segmentIndex = index;
             CheckRewardFood(index);
             long lookTime = HESingleton<GameDataManager>.Instance.GetLookLoginRewardTime();

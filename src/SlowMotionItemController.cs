@@ -24,20 +24,16 @@ public class SlowMotionItemController : MonoBehaviour
             return;
 
         Vector3 source = m_Transform.localScale;
-        Vector3 target = Vector3.one;
         if (m_SlowMotion)
         {
             // Grows toward 1.25 times the original scale, 2 percent of the gap per frame, while
             // slow motion is on.
             m_Transform.localScale = Vector3.Lerp(source, 1.25f * m_OriginScale, 0.02f);
-            target = Vector3.Lerp(source, 1.25f * m_OriginScale, 0.02f);
         }
         else
         {
             // Shrinks back to the original scale at 5 percent per frame.
             m_Transform.localScale = Vector3.Lerp(source, m_OriginScale, 0.05f);
-            // target is never read.
-            target = Vector3.Lerp(target, m_OriginScale, 0.1f);
         }
 
     }
