@@ -58,11 +58,11 @@ public class AchievementListItem : MonoBehaviour
             m_AchievementDesc.text = "[" + HESingleton<HELocalization>.Instance.Translate("kWaitForUnLock") + "]";
 
             // load game data
-            int gameData = HESingleton<GameAchievement>.Instance.GetGameDataOfAchievement(achievementItem);
+            int progress = HESingleton<GameAchievement>.Instance.GetGameDataOfAchievement(achievementItem);
 
             // Progress is data over the condition, e.g. 30 of 120 gives 0.25 and shows 25%; a zero
             // condition gives infinity or NaN.
-            float fillAmount = gameData * 1.0f / achievementItem.condition ;
+            float fillAmount = progress * 1.0f / achievementItem.condition ;
             m_ProgressIcon.fillAmount = fillAmount;
             // The cast truncates, so 99.9% shows as 99%.
             m_AchievementState.text = ((int)(fillAmount * 100)) + "%";

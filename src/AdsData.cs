@@ -39,22 +39,22 @@ public class AdsData : MonoBehaviour
         // Expects the keys interstitialOpenDay, interstitialScore and interstitialRate; a missing
         // key throws.
         showInterstitialDuration = System.Convert.ToInt32(data["interstitialOpenDay"]);
-        var tmp = data["interstitialScore"] as List<object>;
+        var values = data["interstitialScore"] as List<object>;
         var interstitialScore = new List<int>();
-        foreach (var item in tmp)
+        foreach (var item in values)
         {
             interstitialScore.Add(System.Convert.ToInt32(item));
         }
 
         interstitialConditions = interstitialScore.ToArray();
 
-        tmp = data["interstitialRate"] as List<object>;
-        interstitialScore = new List<int>();
-        foreach (var item in tmp)
+        values = data["interstitialRate"] as List<object>;
+        var interstitialRate = new List<int>();
+        foreach (var item in values)
         {
-            interstitialScore.Add(System.Convert.ToInt32(item));
+            interstitialRate.Add(System.Convert.ToInt32(item));
         }
 
-        interstitialAppearProbaility = interstitialScore.ToArray();
+        interstitialAppearProbaility = interstitialRate.ToArray();
     }
 }

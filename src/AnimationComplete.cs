@@ -8,10 +8,10 @@ public class AnimationComplete : StateMachineBehaviour {
 
 	override public void OnStateExit (Animator animator, AnimatorStateInfo stateInfo, int layerIndex)
     {
-        AnimationEventSystem panel = animator.GetComponent<AnimationEventSystem>();
-        if (panel)
+        AnimationEventSystem eventSystem = animator.GetComponent<AnimationEventSystem>();
+        if (eventSystem)
         {
-            panel.TriggerCompleteEvent();
+            eventSystem.TriggerCompleteEvent();
         }
     }
 }

@@ -66,7 +66,7 @@ public class BuySpecailPopup : HEBaseUI
 
    private void DoShare()
    {
-       var fontTexts = new List<string>[]
+       var shareTextKeys = new List<string>[]
        {
             new List<string>{ "kShareGetFoodLevel1_1", "kShareGetFoodLevel1_2", "kShareGetFoodLevel1_3" }, 
             new List<string>{ "kShareGetFoodLevel2_1" }, 
@@ -74,10 +74,10 @@ public class BuySpecailPopup : HEBaseUI
        };
        // Only the third list is used, so the text is always kShareGetFoodLevel3_1 and Random.Range
        // returns 0.
-       var fontShares = fontTexts[2];
+       var shareKeys = shareTextKeys[2];
        // The int overload of Random.Range excludes the maximum, so the index stays within the
        // list.
-       string text = fontShares[UnityEngine.Random.Range(0, fontShares.Count)];
+       string text = shareKeys[UnityEngine.Random.Range(0, shareKeys.Count)];
        text = string.Format(HESingleton<HELocalization>.Instance.Translate(text),
            HESingleton<HELocalization>.Instance.Translate("kSpecailBuyTitle"));
        if (Utils.UseWechat())

@@ -21,14 +21,14 @@ public class CalabashSixthBrotherController : MonoBehaviour
 
     private void ChangeAlpha(float targetValue = 1)
     {
-        Color color = m_UpperSpriteRenderer.color;
+        Color upperColor = m_UpperSpriteRenderer.color;
         // The alpha change goes through a copied Color because SpriteRenderer.color returns a
         // struct.
-        color.a = targetValue;
-        m_UpperSpriteRenderer.color = color;
-        Color color1 = m_DownSpriteRenderer.color;
-        color1.a = targetValue;
-        m_DownSpriteRenderer.color = color1;
+        upperColor.a = targetValue;
+        m_UpperSpriteRenderer.color = upperColor;
+        Color downColor = m_DownSpriteRenderer.color;
+        downColor.a = targetValue;
+        m_DownSpriteRenderer.color = downColor;
     }
 
     private void OnBeHit(object sender, int i)

@@ -97,14 +97,14 @@ public class ChopSticksController : MonoBehaviour {
             // floating during those 0.25 s.
             if (GameContext.IsToGetFood && GameContext.ToGetFoodTarget != null && GameContext.ToGetFoodTarget.GetComponent<FoodController>().IsFloatIdleUp())
             {
-                GameObject obj = GameContext.ToGetFoodTarget;
+                GameObject food = GameContext.ToGetFoodTarget;
                 m_OpenCloseSticksControllerScript.CloseSticks(0.05f);
 
                 // A world-space move that puts TopPoint on the food in 0.05 s; OnBeHit then
                 // finishes the grab.
-                m_ArmTransform.DOBlendableMoveBy(obj.transform.position - m_TopTransform.position, 0.05f).OnComplete( 
+                m_ArmTransform.DOBlendableMoveBy(food.transform.position - m_TopTransform.position, 0.05f).OnComplete( 
                 delegate () {
-                    obj.GetComponent<FoodController>().OnBeHit();
+                    food.GetComponent<FoodController>().OnBeHit();
                 }).OnUpdate(delegate () {
                 }); ;
 

@@ -39,13 +39,13 @@ public class ChopSticksMoveController : MonoBehaviour {
         // target is picked.
         if (Mathf.Abs(CommonFuncs.ReviseAngle(m_SticksTransform.localEulerAngles.z) - CommonFuncs.ReviseAngle(m_TargetLocalAngles.z)) > 1f)
         {
-            Vector3 vec = m_Transform.localEulerAngles;
+            Vector3 angles = m_Transform.localEulerAngles;
             // The current angle is unwrapped relative to the target, so the lerp does not spin the
             // long way round.
-            vec.z = CommonFuncs.ReviseAngleByTargetAngle(vec.z, m_TargetAngle.z);
-            m_Transform.localEulerAngles = Vector3.Lerp(vec, m_TargetAngle, 0.08f);
-            vec.z = CommonFuncs.ReviseAngle(m_SticksTransform.localEulerAngles.z);
-            m_SticksTransform.localEulerAngles = Vector3.Lerp(vec, m_TargetLocalAngles, 0.08f);
+            angles.z = CommonFuncs.ReviseAngleByTargetAngle(angles.z, m_TargetAngle.z);
+            m_Transform.localEulerAngles = Vector3.Lerp(angles, m_TargetAngle, 0.08f);
+            angles.z = CommonFuncs.ReviseAngle(m_SticksTransform.localEulerAngles.z);
+            m_SticksTransform.localEulerAngles = Vector3.Lerp(angles, m_TargetLocalAngles, 0.08f);
         }
         else
         {

@@ -58,11 +58,11 @@ public class FontManager : HESingleton<FontManager> {
     /// </summary>
     private LanguageFonts ChooseCurrentLanguageFonts()
     {
-        foreach (var Fonts in languageFontsList)
+        foreach (var languageFonts in languageFontsList)
         {
-            if (Fonts.Language.Equals(m_Language))
+            if (languageFonts.Language.Equals(m_Language))
             {
-                return Fonts;
+                return languageFonts;
             }
         }
 

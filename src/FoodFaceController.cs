@@ -14,29 +14,29 @@ public class FoodFaceController : MonoBehaviour
     public void ChooseRandFaces()
     {
         int curFoodLevel = GetFoodLevel();
-        int chooseKey = 0;
+        int faceIndex = 0;
         // Int ranges exclude the upper bound: level 1 uses faces 0 to 3, level 2 uses 4 to 8,
         // level 3 uses 9 to 13, and other levels fall back to level 1.
         switch (curFoodLevel)
         {
             case 1:
-                chooseKey = Random.Range(0, 4);
+                faceIndex = Random.Range(0, 4);
                 break;
             case 2:
-                chooseKey = Random.Range(4, 9);
+                faceIndex = Random.Range(4, 9);
                 break;
             case 3:
-                chooseKey = Random.Range(9, 14);
+                faceIndex = Random.Range(9, 14);
                 break;
             default:
-                chooseKey = Random.Range(0, 4);
+                faceIndex = Random.Range(0, 4);
                 break;
 
         }
-        // Exactly one face child stays active; if chooseKey is past childCount, none are active.
+        // Exactly one face child stays active; if faceIndex is past childCount, none are active.
         for (int i = 0; i < m_FaceTransform.childCount; i++)
         {
-            if (i == chooseKey)
+            if (i == faceIndex)
             {
                 m_FaceTransform.GetChild(i).gameObject.SetActive(true);
             }

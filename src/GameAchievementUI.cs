@@ -14,7 +14,7 @@ public class GameAchievementUI : HEBaseUI
 
     List<string> m_NewAchievementIds;
 
-    bool m_m_AchievementListBarVisible = false;
+    bool m_AchievementListBarVisible = false;
     Vector3 m_ContentBeginPosition;
     int m_CompleteAchievementCount;
 
@@ -22,19 +22,19 @@ public class GameAchievementUI : HEBaseUI
 	{
 		if(Mathf.Abs(m_AchievementList.velocity.y) > 5)
 		{
-			if(!m_m_AchievementListBarVisible)
+			if(!m_AchievementListBarVisible)
 			{
 				m_AchievementList.verticalScrollbar.targetGraphic.CrossFadeAlpha(1f, 0f, true);
 				m_AchievementList.verticalScrollbar.gameObject.SetActive(true);
-                m_m_AchievementListBarVisible = true;
+                m_AchievementListBarVisible = true;
 			}
 		}
 		else
 		{
-			if(m_m_AchievementListBarVisible)
+			if(m_AchievementListBarVisible)
 			{
                 m_AchievementList.verticalScrollbar.targetGraphic.CrossFadeAlpha(0f, 0.5f, true);
-				m_m_AchievementListBarVisible = false;
+				m_AchievementListBarVisible = false;
 			}
 		}
 	}
@@ -69,11 +69,11 @@ public class GameAchievementUI : HEBaseUI
 
     GameObject CreateAchievementItem(GameAchievement.AchievementItem achievement, bool complete)
     {
-        var pointObj = Instantiate(m_AchievementItemPrefab);
-        pointObj.SetActive(true);
-        pointObj.transform.SetParent(m_AchievementList.content);
-        pointObj.transform.localScale = Vector3.one;
-        AchievementListItem listItem = pointObj.GetComponent<AchievementListItem>();
+        var itemObj = Instantiate(m_AchievementItemPrefab);
+        itemObj.SetActive(true);
+        itemObj.transform.SetParent(m_AchievementList.content);
+        itemObj.transform.localScale = Vector3.one;
+        AchievementListItem listItem = itemObj.GetComponent<AchievementListItem>();
         if (complete && HESingleton<GameAchievement>.Instance.IsVisitNew(achievement.id))
         {
             // m_NewAchievementIds must be created before the items are, which
@@ -86,7 +86,7 @@ public class GameAchievementUI : HEBaseUI
         {
             listItem.SetData(achievement, complete, false);
         }
-        return pointObj;
+        return itemObj;
     }
 
     List<GameAchievement.AchievementItem> SortProcess(List<GameAchievement.AchievementItem> process)
@@ -142,11 +142,11 @@ public class GameAchievementUI : HEBaseUI
             }
         }
         List<GameAchievement.AchievementItem> completedListWithOrder = new List<GameAchievement.AchievementItem>();
-        List<string> firstComplete = HESingleton<GameAchievement>.Instance.GetUnlockAchievements();
+        List<string> unlockedIds = HESingleton<GameAchievement>.Instance.GetUnlockAchievements();
         // Completed items are ordered by the id order from GetUnlockAchievements, then the rest
         // follow in their original order. The whole list is then reversed, so the last entry comes
         // first.
-        foreach(string achvId in firstComplete)
+        foreach(string achvId in unlockedIds)
         {
             for(int i = 0; i < completedList.Count; i++) 
             {

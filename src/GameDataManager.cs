@@ -410,12 +410,12 @@ public class GameDataManager : HESingleton<GameDataManager>
         
         long time = LocalDataManager.Instance.GetFirstPlayTime();
 
-        var t2 = new System.DateTime(time);
+        var firstPlay = new System.DateTime(time);
         var now = System.DateTime.Now;
 
         // Compares local calendar dates only; before any first-play time has been stored, time 0
         // gives year 1, so this is false.
-        return now.Year == t2.Year && now.Month == t2.Month && now.Day == t2.Day;
+        return now.Year == firstPlay.Year && now.Month == firstPlay.Month && now.Day == firstPlay.Day;
     }
 
     public int GetPlayTime()

@@ -25,11 +25,11 @@ public class GiftData
     {
         long preTime = LocalDataManager.Instance.GetResetGiftDataTime();
 
-        var t2 = new System.DateTime(preTime);
+        var lastReset = new System.DateTime(preTime);
         var now = System.DateTime.Now;
 
         // Used as a later-day test; the date fields are compared separately, not as one date.
-        if (now.Year > t2.Year || now.Month > t2.Month || now.Day > t2.Day)
+        if (now.Year > lastReset.Year || now.Month > lastReset.Month || now.Day > lastReset.Day)
         {
             if(now.Hour > m_ResetHour)
             {
@@ -101,17 +101,17 @@ public class GiftData
         DateTime now = System.DateTime.Now;
         long preTime = LocalDataManager.Instance.GetOpenGiftTime();
         // Measures the time since the last gift, which is then compared with the wait for the next one.
-        int duration = (int)((now.Ticks - preTime) * 0.0000001f);
+        int elapsed = (int)((now.Ticks - preTime) * 0.0000001f);
 
-        int nextOpenLeftTime = GameDataManager.Instance.giftData.GetNextOpenDuration();
+        int nextOpenDuration = GameDataManager.Instance.giftData.GetNextOpenDuration();
 
         //上次打开时间是很久以前了
-        if (duration >= nextOpenLeftTime)
+        if (elapsed >= nextOpenDuration)
         {
             return 0;
         }
 
-        return nextOpenLeftTime - duration;
+        return nextOpenDuration - elapsed;
     }
 
     public int GetOpenGiftTimes()

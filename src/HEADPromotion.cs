@@ -50,18 +50,18 @@ public class HEADPromotion : HESingleton<HEADPromotion>
         if (wwwRemote.text.Trim().Length > 0)
         {
             //拉平台的json数据并解析
-            Dictionary<string, object> ht = HEJson.Decode(wwwRemote.text) as Dictionary<string, object>;
-            string linkUrl = ht["LinkUrl"] as string;
-            string imageUrl = ht["ImageUrl"] as string;
-            string bundleId = ht["bundleId"] as string;
+            Dictionary<string, object> config = HEJson.Decode(wwwRemote.text) as Dictionary<string, object>;
+            string linkUrl = config["LinkUrl"] as string;
+            string imageUrl = config["ImageUrl"] as string;
+            string bundleId = config["bundleId"] as string;
 
             //处理图片的名称
             MD5 md5 = new MD5CryptoServiceProvider();
-            byte[] result = md5.ComputeHash(Encoding.UTF8.GetBytes(imageUrl));
+            byte[] hash = md5.ComputeHash(Encoding.UTF8.GetBytes(imageUrl));
             string fileMD5 = string.Empty;
-            for (int i = 0; i < result.Length; i++)
+            for (int i = 0; i < hash.Length; i++)
             {
-                fileMD5 += Convert.ToString(result[i], 16);
+                fileMD5 += Convert.ToString(hash[i], 16);
             }
             string filePath = System.IO.Path.Combine(Application.persistentDataPath, fileMD5 + ".png");
             Debug.Log("LoadRemoteConfig--->filePath is" + filePath);

@@ -70,11 +70,11 @@ public class LoginRewardPopup : HEBaseUI
 		}
 		m_FoodName.text = HESingleton<HELocalization>.Instance.Translate(foodInfo.key, null, null);
 		m_FoodImg.sprite = foodInfo.source;
-		RectTransform component = m_FoodImg.GetComponent<RectTransform>();
+		RectTransform rectTransform = m_FoodImg.GetComponent<RectTransform>();
 		// Sizes the image from the sprite bounds, taking 100 pixels per unit. A sprite 1.28 units
 		// wide becomes 128 wide.
-		component.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, foodInfo.source.bounds.size.x * 100f);
-		component.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, foodInfo.source.bounds.size.y * 100f);
+		rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Horizontal, foodInfo.source.bounds.size.x * 100f);
+		rectTransform.SetSizeWithCurrentAnchors(RectTransform.Axis.Vertical, foodInfo.source.bounds.size.y * 100f);
 		// The food's level overrides any level set from outside before showing.
 		m_Level = foodInfo.level;
 		Debug.Log(foodInfo.name + "," + m_IsNew);

@@ -49,12 +49,12 @@ public class MainMenuUI : HEBaseUI
 
                 m_IsPromotion = true;
                 m_RedPoint.SetActive(true);
-                PromotionUI promptUI = (PromotionUI)HEUIManager<UIDirector>.Instance.GetUI(UIDirector.UIType.PromotoPopup);
+                PromotionUI promotionUI = (PromotionUI)HEUIManager<UIDirector>.Instance.GetUI(UIDirector.UIType.PromotoPopup);
                 // The sprite covers the whole texture and is pivoted at its centre. If texture
                 // were null this line would throw, so it relies on "success" always coming with a
                 // texture.
                 Sprite sprite = Sprite.Create(texture, new Rect(0, 0, texture.width, texture.height), new Vector2(0.5f, 0.5f));
-                promptUI.SetData(linkUrl, sprite, bundleId);
+                promotionUI.SetData(linkUrl, sprite, bundleId);
             }
         });
     }
@@ -135,8 +135,7 @@ public class MainMenuUI : HEBaseUI
         // stays. A look in an earlier segment or on another day moves it on.
         if (lookTime.Year == now.Year && lookTime.Month == now.Month && lookTime.Day == now.Day)
         {
-            bool temp;
-            int preIndex = GetNearSegmentIndex(lookTime, out temp);
+            int preIndex = GetNearSegmentIndex(lookTime, out _);
             if(preIndex >= nowIndex)
             {
                 return;
@@ -160,8 +159,7 @@ public class MainMenuUI : HEBaseUI
         System.DateTime now = System.DateTime.Now;
         if (lookTime.Year == now.Year && lookTime.Month == now.Month && lookTime.Day == now.Day)
         {
-            bool temp;
-            int preIndex = GetNearSegmentIndex(lookTime, out temp);
+            int preIndex = GetNearSegmentIndex(lookTime, out _);
             if (preIndex == nowIndex)
             {
                 return true;
@@ -329,11 +327,11 @@ public class MainMenuUI : HEBaseUI
             "kShareLoginReward6",
             "kShareLoginReward7"
         };
-        int fetchTimes = HESingleton<GameDataManager>.Instance.foodData.loginLeftFoods.Count;
+        int leftCount = HESingleton<GameDataManager>.Instance.foodData.loginLeftFoods.Count;
         // Counts down through the seven texts as loginLeftFoods shrinks. For example, 7 left gives
         // 6 - 0 = 6, and 1 left gives 6 - 1 = 5. The modulo keeps the index within 0..6 for any
         // non-negative count.
-        int index = 6 - (fetchTimes % 7);
+        int index = 6 - (leftCount % 7);
         if (Utils.UseWechat())
         {
             HESingleton<ShareManager>.Instance.ShareLoginWechat(

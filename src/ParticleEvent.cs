@@ -22,9 +22,9 @@ public class ParticleEvent : MonoBehaviour {
     IEnumerator OnComplete(float wait) {
         yield return new WaitForSeconds(wait);
 
-        AnimationEventSystem ae = GetComponent<AnimationEventSystem>();
-        if (ae != null) {
-            ae.TriggerCompleteEvent();
+        AnimationEventSystem eventSystem = GetComponent<AnimationEventSystem>();
+        if (eventSystem != null) {
+            eventSystem.TriggerCompleteEvent();
         }
     }
 }

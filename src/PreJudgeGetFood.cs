@@ -24,11 +24,11 @@ public class PreJudgeGetFood : MonoBehaviour {
 
     // Update is called once per frame
     void Update () {
-        Vector3 tempLocalDist = m_EndPoint.position - m_StartPoint.position;
+        Vector3 direction = m_EndPoint.position - m_StartPoint.position;
         float distance = Vector3.Distance(m_StartPoint.position, m_EndPoint.position);
         // NameToLayer gives a layer index, so it is shifted into the mask bit of the Food layer.
-        RaycastHit2D[] hits = Physics2D.RaycastAll(m_StartPoint.position, tempLocalDist*2, distance, 1 << LayerMask.NameToLayer("Food"));
-        Debug.DrawRay(m_StartPoint.position, tempLocalDist * 2, Color.red, 1);
+        RaycastHit2D[] hits = Physics2D.RaycastAll(m_StartPoint.position, direction*2, distance, 1 << LayerMask.NameToLayer("Food"));
+        Debug.DrawRay(m_StartPoint.position, direction * 2, Color.red, 1);
         foreach (RaycastHit2D hit in hits) {
             if (hit.collider != null) {
                 // The collider belongs to a child, and FoodController sits on its parent.
