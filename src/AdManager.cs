@@ -194,7 +194,7 @@ public class AdManager : MonoBehaviour
     }
     
 
-    //Unit Video
+    //Unity Ads Video
     public bool IsVideoReady()
     {
         return Advertisement.IsReady();
