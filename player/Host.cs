@@ -301,12 +301,16 @@ public static class Host
     private static bool IsCovered(Transform item)
     {
         UIDirector director = HEUIManager<UIDirector>.Instance;
+        if (director == null)
+        {
+            return false;
+        }
         Transform top = item;
-        while (director != null && top.parent != null && top.parent != director.transform)
+        while (top.parent != null && top.parent != director.transform)
         {
             top = top.parent;
         }
-        if (director == null || top.parent == null)
+        if (top.parent == null)
         {
             return false;
         }
